@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class IngredientType : MonoBehaviour
+{
+    public GameManager ingredientType;
+
+    public IngredientMap.IngredientEntry Entry;
+}

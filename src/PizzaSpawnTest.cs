@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PizzaSpawnTest : MonoBehaviour
+{
+    private void Start()
+    {
+        FindObjectOfType<PizzaSpawner>().MarkGameAsStarted();
+    }
+}
