@@ -125,7 +125,7 @@ public class DisplayScore : MonoBehaviour
                 {
                     GameObject blue = Instantiate(pizzaObject, bluePizzaSpawner);
                     // Integer division sets the growth, so 5 ingredients add (2, 1) to the scale.
-                    blue.transform.localScale += new Vector3(blueIngredients[0].Count / 2, blueIngredients[0].Count / 4);
+                    blue.transform.localScale += new Vector3(blueIngredients[i].Count / 2, blueIngredients[i].Count / 4);
                     bluePizzas.Add(blue);
                     blue = new GameObject();
                     blueChanged = true;
@@ -140,7 +140,7 @@ public class DisplayScore : MonoBehaviour
                 if (j < GameManager.instance.redPizzaAmount)
                 {
                     GameObject red = Instantiate(pizzaObject, redPizzaSpawner);
-                    red.transform.localScale += new Vector3(redIngredients[0].Count / 2, redIngredients[0].Count / 4);
+                    red.transform.localScale += new Vector3(redIngredients[j].Count / 2, redIngredients[j].Count / 4);
                     redPizzas.Add(red);
                     red = new GameObject();
                     redChanged = true;
