@@ -155,7 +155,18 @@ namespace UnityEngine
     {
         public float orthographicSize = 5;
 
-        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.isEnabled && c.tag == "MainCamera");
+        static Camera found;
+
+        // The enabled camera tagged MainCamera, looked up again only when the last one is gone.
+        public static Camera main
+        {
+            get
+            {
+                if (found == null || !found.isEnabled || !found.gameObject.activeInHierarchy)
+                    found = Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.isEnabled && c.tag == "MainCamera");
+                return found;
+            }
+        }
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
