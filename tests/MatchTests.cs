@@ -117,6 +117,18 @@ public class MatchTests : GameTest
         Assert.Same(blue.transform, pizza.transform.parent);
         Assert.Same(red, steal.thrower);
         Assert.Same(blue, steal.catcher);
+
+        // A thrower's own throw flies through it, and only once it has left can it be caught back.
+        PlayerThrower own = Player(1);
+        own.transform.position = new Vector3(0, -4, 0);
+        Throwable back = Spawn(pizzaPrefab, new Vector3(-2, -4, 0));
+        Run(0.02f);
+        back.Throw(own, new Vector2(1, 0));
+        Run(1.3f);
+        Assert.False(back.equipped);
+        back.transform.position = own.transform.position;
+        Run(0.04f);
+        Assert.Same(own.transform, back.transform.parent);
     }
 
     [Fact]
