@@ -358,7 +358,6 @@ namespace UnityEngine
             {
                 root = Build(source, map, copies);
                 root.name = source.name + "(Clone)";
-                root.keep = false;
                 if (parent != null) root.transform.SetParent(parent, false);
                 place?.Invoke(root.transform);
                 foreach (var (from, copy) in copies)
