@@ -73,7 +73,7 @@ public class MatchTests : GameTest
         Run(5);
         Assert.Equal(Field<int>(chef, "startPizzaCount"), pizzas.Count);
 
-        new GameObject("Test").AddComponent<PizzaSpawnTest>();
+        Player(0).PizzaStealEvent(Player(2), Player(0)); // blue catches a red throw
         Run(5);
         Assert.Equal(Field<int>(chef, "maxPizzaCount"), pizzas.Count);
         chef.SpawnFirstPizza();
