@@ -141,9 +141,11 @@ namespace DG.Tweening
 
         public static Sequence Sequence() => new Sequence();
 
-        public static void Kill(object target)
+        public static int Kill(object target, bool complete = false)
         {
-            foreach (Tween t in tweens.Where(t => t.target == target).ToList()) t.Kill();
+            List<Tween> found = tweens.FindAll(t => t.target == target);
+            foreach (Tween t in found) t.Kill(complete);
+            return found.Count;
         }
 
         internal static void Add(Tween t)

@@ -50,12 +50,7 @@ namespace DG.Tweening
                 return from + punch * (swing < 0 ? swing * elasticity : swing);
             }, duration).SetEase(Ease.Linear);
 
-        public static int DOKill(this Transform t, bool complete = false)
-        {
-            int count = DOTween.tweens.FindAll(x => x.target == (object)t).Count;
-            foreach (Tween x in DOTween.tweens.FindAll(x => x.target == (object)t)) x.Kill(complete);
-            return count;
-        }
+        public static int DOKill(this Transform t, bool complete = false) => DOTween.Kill(t, complete);
 
         public static Tweener DOSizeDelta(this RectTransform t, Vector2 endValue, float duration, bool snapping) =>
             DOTween.To(t, () => (Vector3)t.sizeDelta, v => t.sizeDelta = v, endValue, duration);

@@ -56,6 +56,13 @@ namespace UnityEngine
         internal bool isEnabled = true;
         public bool enabled { get => isEnabled; set => isEnabled = value; }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+
+        // A size in the object's own units, scaled by its object and centred on it.
+        internal static Bounds ScaledBounds(Transform t, Vector2 size)
+        {
+            Vector3 s = t.lossyScale;
+            return new Bounds(t.position, new Vector3(size.x * Math.Abs(s.x), size.y * Math.Abs(s.y), 0));
+        }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -64,15 +71,7 @@ namespace UnityEngine
         public Color color = Color.white;
         public bool flipX;
 
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                Vector2 size = sprite == null ? Vector2.zero : sprite.size;
-                return new Bounds(transform.position, new Vector3(size.x * Math.Abs(s.x), size.y * Math.Abs(s.y), 0));
-            }
-        }
+        public override Bounds bounds => ScaledBounds(transform, sprite == null ? Vector2.zero : sprite.size);
     }
 
     public abstract class Collider2D : Behaviour
@@ -80,14 +79,7 @@ namespace UnityEngine
         public bool isTrigger;
         internal abstract Vector2 Size { get; }
 
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(Size.x * Math.Abs(s.x), Size.y * Math.Abs(s.y), 0));
-            }
-        }
+        public Bounds bounds => Renderer.ScaledBounds(transform, Size);
     }
 
     public sealed class BoxCollider2D : Collider2D
@@ -135,19 +127,18 @@ namespace UnityEngine
                 }
             List<(Collider2D, Collider2D)> exited = contacts.Where(p => !now.Contains(p)).ToList();
             contacts = now;
-            foreach (var (a, b) in exited) Tell(a, b, "OnTriggerExit2D");
-            foreach (var (a, b) in entered) Tell(a, b, "OnTriggerEnter2D");
+            foreach (var (a, b) in exited) { Tell(a, b, "OnTriggerExit2D"); Tell(b, a, "OnTriggerExit2D"); }
+            foreach (var (a, b) in entered) { Tell(a, b, "OnTriggerEnter2D"); Tell(b, a, "OnTriggerEnter2D"); }
         }
 
         static bool Overlap(Bounds a, Bounds b) =>
             a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y;
 
-        static void Tell(Collider2D a, Collider2D b, string message)
+        // The behaviours of one collider's object hear of the other collider.
+        static void Tell(Collider2D to, Collider2D other, string message)
         {
-            foreach (Component c in a.gameObject.components.ToList())
-                if (c is MonoBehaviour && c.awoken && !c.destroyed) Host.Send(c, message, b);
-            foreach (Component c in b.gameObject.components.ToList())
-                if (c is MonoBehaviour && c.awoken && !c.destroyed) Host.Send(c, message, a);
+            foreach (Component c in to.gameObject.components.ToList())
+                if (c is MonoBehaviour && c.awoken && !c.destroyed) Host.Send(c, message, other);
         }
     }
 
