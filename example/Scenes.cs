@@ -180,11 +180,8 @@ public static class Scenes
         Image progress = UI<Image>("Progress", p.transform, 0, 0.6f);
         RectTransform slots = Make("Slots", p.transform, 0, -0.6f, true).GetComponent<RectTransform>();
         Slot(Make("Slot", slots.transform, 0, 0, true));
-        if (slotPrefab == null)
-        {
-            slotPrefab = Host.Prefab(new GameObject("Slot", typeof(RectTransform)));
-            Slot(slotPrefab);
-        }
+        slotPrefab = Host.Prefab(new GameObject("Slot", typeof(RectTransform)));
+        Slot(slotPrefab);
         growth.IngredientSlots = slots;
         Set(growth, "growthGainSpeed", 2f, "growthNeededForNewSlot", 1f, "scaleIncreasePerGrowth", 0.1f, "progressImage", progress,
             "slotCountDisplay", slots, "slotImage", slotPrefab.GetComponent<RectTransform>(), "growLimit", 3);
