@@ -158,9 +158,9 @@ public class DisplayScore : MonoBehaviour
 
             }
 
-            if (i >= GameManager.instance.bluePizzaAmount)
+            if (i >= GameManager.instance.bluePizzaAmount && state != EndMenuStates.SpawnPizzas)
                 i = 0;
-            if (j >= GameManager.instance.redPizzaAmount)
+            if (j >= GameManager.instance.redPizzaAmount && state != EndMenuStates.SpawnPizzas)
                 j = 0;
         }
     }

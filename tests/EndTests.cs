@@ -48,6 +48,7 @@ public class EndTests : GameTest
         Run(2f);
         Assert.Equal("6", Score("blue"));
         Assert.Equal(new[] { 1f, 3f }, Enumerable.Range(0, 2).Select(i => Spawner("blue").GetChild(i).localScale.x));
+        Assert.Equal(1, Spawner("red").childCount);
         Run(2.5f);
         Assert.Equal((1, 0), (Flags("blue"), Flags("red")));
         Assert.True(Spawner("red").GetChild(0).GetComponent<Rigidbody2D>().velocity.x > 0);
