@@ -9,6 +9,8 @@ public class PizzaSpinning : MonoBehaviour
     public float airSpinSpeed = 95f;
     public float handSpinSpeed = 50f;
     public float topDown = 44.51f;
+    Tween airSpin;
+    Tween handSpin;
 
     // Update is called once per frame
     void Update()
@@ -28,13 +30,13 @@ public class PizzaSpinning : MonoBehaviour
         {
             transform.position += new Vector3(-0.02f, 0, 0);
         }
-        if (pizzaInAir == true) //Spinner i Air
+        if (pizzaInAir == true && !airSpin.IsActive()) //Spinner i Air
         {
-            transform.DORotate(new Vector3(0, 0, airSpinSpeed), 1, RotateMode.WorldAxisAdd);
+            airSpin = transform.DORotate(new Vector3(0, 0, airSpinSpeed), 1, RotateMode.WorldAxisAdd);
         }
-        if (pizzaInHand == true) //Spinner i hånd
+        if (pizzaInHand == true && !handSpin.IsActive()) //Spinner i hånd
         {
-            transform.DORotate(new Vector3(0, 0, handSpinSpeed), 1, RotateMode.WorldAxisAdd);
+            handSpin = transform.DORotate(new Vector3(0, 0, handSpinSpeed), 1, RotateMode.WorldAxisAdd);
 
         }
     }

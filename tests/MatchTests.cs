@@ -1,4 +1,5 @@
 // Scene 1: players, the chef, throwing and catching, toppings, delivery, effects, timer, sounds.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -274,6 +275,16 @@ public class MatchTests : GameTest
         float angle = pizza.transform.rotation.z;
         Run(0.1f);
         Assert.NotEqual(angle, pizza.transform.rotation.z);
+        // One spin at a time: in a second it turns by no more than the set speeds, not by dozens of spins.
+        double turned = 0;
+        for (int frame = 0; frame < 50; frame++)
+        {
+            Quaternion before = pizza.transform.rotation;
+            Run(0.02f);
+            turned += 2 * Math.Acos(Math.Min(1, Math.Abs((pizza.transform.rotation * Quaternion.Inverse(before)).w))) * 180 / Math.PI;
+        }
+        PizzaSpinning spin = pizza.GetComponent<PizzaSpinning>();
+        Assert.InRange(turned, 0, spin.airSpinSpeed + spin.handSpinSpeed);
 
         pizza.Throw(player, new Vector2(-1, 0));
         Run(0.1f);

@@ -19,6 +19,9 @@ namespace DG.Tweening
             if (complete) t.Complete();
             t.killed = true;
         }
+
+        // False for null, and once the tween has completed or been killed.
+        public static bool IsActive(this Tween t) => t != null && !t.killed;
     }
 
     public static class ShortcutExtensions
