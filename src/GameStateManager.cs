@@ -24,13 +24,13 @@ public class GameStateManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        // GetComponents order decides the mapping, so components must sit on the object in main,
+        // play, score, end order for indices 0 to 3 to match.
+        gameStates = GetComponents<GameState>();
         foreach (GameState st in gameStates)
         {
             st.enabled = false;
         }
-        // GetComponents order decides the mapping, so components must sit on the object in main,
-        // play, score, end order for indices 0 to 3 to match.
-        gameStates = GetComponents<GameState>();
 
         //treba nam dictionary za nase states
         stateDictionary = new Dictionary<gameStateEnum, int>();

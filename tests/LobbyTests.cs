@@ -109,5 +109,12 @@ public class LobbyTests : GameTest
         states.changeState(GameStateManager.gameStateEnum.play);
         Assert.Equal(new[] { false, true, false, false }, states.gameStates.Select(s => s.enabled));
         Assert.Equal(1, states.CurrentStateIndex);
+
+        // The phases on the object are the ones switched off, even when none were set in the inspector.
+        GameStateManager unset = new GameObject().AddComponent<GameStateManager>();
+        unset.gameObject.AddComponent<GameState>();
+        unset.gameObject.AddComponent<GameState>();
+        Run(0.02f);
+        Assert.Equal(new[] { false, false }, unset.gameStates.Select(s => s.enabled));
     }
 }
