@@ -3,7 +3,9 @@
  * Assets/Create menu and looked up by type or at random.
  */
 using System.Collections.Generic;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using UnityEngine;
 
 [System.Serializable]
@@ -17,11 +19,13 @@ public class IngredientMap : ScriptableObject
     }
 
     public List<IngredientEntry> ingredients;
+#if UNITY_EDITOR
     [MenuItem("Assets/Create/IngredientMap")]
     public static void CreateAsset ()
     {
         ScriptableObjectUtility.CreateAsset<IngredientMap>();
     }
+#endif
 
     public IngredientEntry GetRandomEntry() {
         // The int Range excludes its maximum, so any index from 0 to Count-1 can come back, and

@@ -3,6 +3,7 @@
  * in Assets when the selection has no path, then saves it, refreshes the database and selects the
  * new asset.
  */
+#if UNITY_EDITOR
 using UnityEngine;
 using UnityEditor;
 using System.IO;
@@ -39,3 +40,4 @@ public static class ScriptableObjectUtility
 		Selection.activeObject = asset;
 	}
 }
+#endif
