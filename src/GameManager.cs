@@ -49,7 +49,6 @@ public class GameManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        instance = this;
         instanceCheck();
         // The array length is taken from the enum, so adding an ingredient adds a modifier slot
         // without other changes; with the 13 values shown it holds 13 entries.

@@ -93,6 +93,7 @@ public class PlayerLobby : MonoBehaviour
             if (j < 0) return;
 
             AssignPlayer(playerEntries[j], input);
+            i--;
         }
 
         if (AreAllPlayersReady && !gameInitialized)

@@ -37,6 +37,7 @@ public class SoundManager : MonoBehaviour
         // Add a new AudioSource component for each sound clip
         AudioSource newAudioSource = gameObject.AddComponent<AudioSource>();
         newAudioSource.clip = clip;
+        newAudioSource.volume = Volume;
         newAudioSource.Play();
 
         // Add the audio source to the list

@@ -191,6 +191,7 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
+        public float volume = 1;
         float playEnd = -1;
         public bool isPlaying => clip != null && Host.time < playEnd;
         public void Play() => playEnd = Host.time + (clip == null ? 0 : clip.length);
