@@ -36,10 +36,9 @@ public static class Scenes
         GameManager manager = gm.AddComponent<GameManager>();
         Letter letter = gm.AddComponent<Letter>();
         manager.gamestateManager = gm.AddComponent<GameStateManager>();
-        manager.gamestateManager.gameStates = new GameState[4];
         for (int i = 0; i < 4; i++)
         {
-            manager.gamestateManager.gameStates[i] = gm.AddComponent<GameState>();
+            gm.AddComponent<GameState>();
         }
 
         GameObject paper = Make("Letter", null, 0, 0, true);
