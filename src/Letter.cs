@@ -28,7 +28,7 @@ public class Letter : MonoBehaviour
     {
         for(int i = 0; i < 4; i++)
         {
-            if (Input.GetButton("Y-" + (i+1)))
+            if (Input.GetButton(ControllerInput.Y_DEF + (i+1)))
             {
                 Invoke("triggerSwitch", 7f);
                 break;
