@@ -48,13 +48,13 @@ public class GameStateManager : MonoBehaviour
     void Update()
     {
     }
-    public void changeState(gameStateEnum hoi)
+    public void changeState(gameStateEnum newState)
     {
         // currentStateIndex starts at 0, so changeState(score) first disables index 0, then
         // enables index 2 and stores 2.
         gameStates[currentStateIndex].enabled = false;
-        gameStates[stateDictionary[hoi]].enabled = true;
-        currentStateIndex = stateDictionary[hoi];
-        Debug.Log(stateDictionary[hoi]);
+        gameStates[stateDictionary[newState]].enabled = true;
+        currentStateIndex = stateDictionary[newState];
+        Debug.Log(stateDictionary[newState]);
     }
 }
