@@ -75,11 +75,8 @@ public class DisplayScore : MonoBehaviour
         blueScore.text = currentScoreBlue.ToString();
     }
 
-    /// <summary>
-    /// i and j count the blue and red pizzas spawned so far.
-    /// </summary>
-    int i = 0;
-    int j = 0;
+    int bluePizzasSpawned = 0;
+    int redPizzasSpawned = 0;
     // Update is called once per frame
     void Update()
     {
@@ -121,11 +118,11 @@ public class DisplayScore : MonoBehaviour
         {
             if (timer < 0)
             {
-                if (i < GameManager.instance.bluePizzaAmount)
+                if (bluePizzasSpawned < GameManager.instance.bluePizzaAmount)
                 {
                     GameObject blue = Instantiate(pizzaObject, bluePizzaSpawner);
                     // Integer division sets the growth, so 5 ingredients add (2, 1) to the scale.
-                    blue.transform.localScale += new Vector3(blueIngredients[i].Count / 2, blueIngredients[i].Count / 4);
+                    blue.transform.localScale += new Vector3(blueIngredients[bluePizzasSpawned].Count / 2, blueIngredients[bluePizzasSpawned].Count / 4);
                     bluePizzas.Add(blue);
                     blue = new GameObject();
                     blueChanged = true;
@@ -135,33 +132,33 @@ public class DisplayScore : MonoBehaviour
                     // When both teams spawn in one frame, the first UpdateScore call handles both
                     // flags and the second finds nothing to do.
                     Invoke("UpdateScore", 1f);
-                    i++;
+                    bluePizzasSpawned++;
                 }
-                if (j < GameManager.instance.redPizzaAmount)
+                if (redPizzasSpawned < GameManager.instance.redPizzaAmount)
                 {
                     GameObject red = Instantiate(pizzaObject, redPizzaSpawner);
-                    red.transform.localScale += new Vector3(redIngredients[j].Count / 2, redIngredients[j].Count / 4);
+                    red.transform.localScale += new Vector3(redIngredients[redPizzasSpawned].Count / 2, redIngredients[redPizzasSpawned].Count / 4);
                     redPizzas.Add(red);
                     red = new GameObject();
                     redChanged = true;
                     timer = delay;
                     Invoke("UpdateScore", 1f);
-                    j++;
+                    redPizzasSpawned++;
                 }
             }
 
             // Once all pizzas have spawned, the two-second pause before WinnerDeciding begins.
-            if (i >= GameManager.instance.bluePizzaAmount && j >= GameManager.instance.redPizzaAmount && state == EndMenuStates.SpawnPizzas)
+            if (bluePizzasSpawned >= GameManager.instance.bluePizzaAmount && redPizzasSpawned >= GameManager.instance.redPizzaAmount && state == EndMenuStates.SpawnPizzas)
             {
                 state = EndMenuStates.Wait;
                 Invoke("ChangeState", 2f);
 
             }
 
-            if (i >= GameManager.instance.bluePizzaAmount && state != EndMenuStates.SpawnPizzas)
-                i = 0;
-            if (j >= GameManager.instance.redPizzaAmount && state != EndMenuStates.SpawnPizzas)
-                j = 0;
+            if (bluePizzasSpawned >= GameManager.instance.bluePizzaAmount && state != EndMenuStates.SpawnPizzas)
+                bluePizzasSpawned = 0;
+            if (redPizzasSpawned >= GameManager.instance.redPizzaAmount && state != EndMenuStates.SpawnPizzas)
+                redPizzasSpawned = 0;
         }
     }
 
