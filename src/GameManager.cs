@@ -51,7 +51,7 @@ public class GameManager : MonoBehaviour
     {
         instanceCheck();
         // The array length is taken from the enum, so adding an ingredient adds a modifier slot
-        // without other changes; with the 13 values shown it holds 13 entries.
+        // without other changes; with the 13 values it holds 13 entries.
         pointModifiers = new float[System.Enum.GetNames(typeof(ingredients)).Length];
 
 
@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour
 
 
         // Each inner list holds one pizza's ingredients; the score lists are separate and are not
-        // tied to these lists by the code shown.
+        // tied to these lists.
         bluePizzas = new List<List<ingredients>>();
         redPizzas = new List<List<ingredients>>();
 
